@@ -7,6 +7,7 @@ public class UIMainMenu : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
     {
+        AdsManager.loadNetworks();
 	}
 	
 	// Update is called once per frame
