@@ -43,6 +43,8 @@ public static class Program
         string arg = words.Length > 1 ? words[1] : "";
         int count;
         KeyCode key;
+        GameObject target;
+        GameObject other;
         switch (words[0])
         {
             case "show":
@@ -72,18 +74,21 @@ public static class Program
                 Host.HoldKey(key);
                 break;
             case "trigger":
-                if (GameObject.Find(arg) == null)
+                target = GameObject.Find(arg);
+                if (target == null)
                 {
                     return false;
                 }
-                GameObject.Find(arg).SendMessage("OnTriggerEnter");
+                target.SendMessage("OnTriggerEnter");
                 break;
             case "collide":
-                if (GameObject.Find(arg) == null || words.Length < 3 || GameObject.Find(words[2]) == null)
+                target = GameObject.Find(arg);
+                other = words.Length > 2 ? GameObject.Find(words[2]) : null;
+                if (target == null || other == null)
                 {
                     return false;
                 }
-                GameObject.Find(arg).SendMessage("OnCollisionEnter", new Collision(GameObject.Find(words[2])));
+                target.SendMessage("OnCollisionEnter", new Collision(other));
                 break;
             case "load":
                 Host.Load(arg);

@@ -618,13 +618,13 @@ namespace UnityEngine
         }
 
         // Drops the current scene, builds the new one and wakes it; Start comes with its first frame.
-        public static bool Load(string sceneName)
+        public static void Load(string sceneName)
         {
             int index = sceneNames.IndexOf(sceneName);
             if (index < 0)
             {
                 Console.WriteLine("Scene " + sceneName + " is not in the build");
-                return false;
+                return;
             }
             foreach (GameObject go in objects)
             {
@@ -643,7 +643,6 @@ namespace UnityEngine
             {
                 afterAwake[index]();
             }
-            return true;
         }
 
         // Takes an object and its children out of the scene, as a prefab that Instantiate copies.

@@ -29,8 +29,7 @@ public class GameTests
         AdNetwork_Admob.bannerView = null;
         AdNetwork_Admob.interstitial = null;
         AdNetwork_Admob.interstitialGP = null;
-        Host.Load("UIMainMenu");
-        Host.Step(Frame);
+        Enter("UIMainMenu");
     }
 
     static T Find<T>() where T : Component
