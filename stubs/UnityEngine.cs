@@ -535,9 +535,10 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static bool GetKey(KeyCode key)
+        // True on the frame the key goes down: held in this frame and not in the one before.
+        public static bool GetKeyDown(KeyCode key)
         {
-            return key != KeyCode.None && key == Host.heldKey;
+            return key != KeyCode.None && key == Host.heldKey && key != Host.lastKey;
         }
     }
 
@@ -598,6 +599,7 @@ namespace UnityEngine
         static double time;
         internal static string pendingLoad;
         internal static KeyCode heldKey;
+        internal static KeyCode lastKey;
 
         // What GUI.Label drew in the last frame.
         public static readonly List<string> Labels = new List<string>();
@@ -688,6 +690,7 @@ namespace UnityEngine
             }
             Each("LateUpdate");
             Each("OnGUI");
+            lastKey = heldKey;
             heldKey = KeyCode.None;
             LoadPending();
         }

@@ -276,12 +276,17 @@ public class GameTests
             Assert.Contains("HandleInterstitialOpenedGP", output.ToString());
             Assert.True(AdNetwork_Admob.interstitialGP.IsLoaded());
 
+            // Back on the main menu, the networks load again: the old banner goes, and a
+            // reward is still raised once.
+            string banner = "Banner " + AdsNetworkIDs.ADMOB_BANNER_ID;
+            Enter("UIMainMenu");
+            Assert.Contains(banner + " destroyed", output.ToString());
             AdsManager.showAdmobRewardedVideo();
             Assert.Equal(0, rewards);
             AdsManager.showAdmobRewardedVideo();
-            Assert.NotEqual(0, rewards);
+            Assert.Equal(1, rewards);
 
-            string banner = "Banner " + AdsNetworkIDs.ADMOB_BANNER_ID;
+            output.GetStringBuilder().Clear();
             AdsManager.showAdmobBanner();
             AdsManager.hideAdmobBanner();
             AdsManager.DestroyAdmobBanner();

@@ -13,9 +13,9 @@ public class UIMainMenu : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
     {
-        // GetKey is true on every frame the key is held, so this runs repeatedly while Escape is
-        // down. On Android, Escape is also the back button.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key goes down, so this runs once per press.
+        // On Android, Escape is also the back button.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             AdsManager.showAdmobIntrestitial();
             gamePanel.SetActive(false);

@@ -86,7 +86,7 @@ public class AdNetwork_Admob : MonoBehaviour
 
     public static void admobInitializationRewardedVideo() 
     {
-        // Only attaches handlers to the shared instance; no ad is loaded until
+        // Only attaches handlers to the shared instance, once; no ad is loaded until
         // admobLoadRewardedVideo is called.
         RequestRewardBasedVideo();
     }
@@ -106,8 +106,11 @@ public class AdNetwork_Admob : MonoBehaviour
     // ************************** Functions ********************************* 
     private static void RequestBanner() 
     {
-        // Each call builds a new BannerView and overwrites the field without destroying the
-        // previous one, so a repeat call leaves the old banner alive.
+        // Each call builds a new BannerView; a repeat call destroys the previous one first.
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
         string adUnitId = AdsNetworkIDs.ADMOB_BANNER_ID;
 
         // Create a smart banner at the top of the screen.
@@ -224,6 +227,11 @@ public class AdNetwork_Admob : MonoBehaviour
     // ********** Reward Based Video **********
     private static void RequestRewardBasedVideo() 
     {
+        // The shared instance keeps its handlers, so a repeat call attaches none again.
+        if (rewardBasedVideo != null)
+        {
+            return;
+        }
         // Get singleton reward based video ad reference.
         rewardBasedVideo = RewardBasedVideoAd.Instance;
 
@@ -294,7 +302,7 @@ public class AdNetwork_Admob : MonoBehaviour
     public static void HandleAdClosed(object sender, EventArgs args)
     {
         // Rebuilds the whole banner after the user returns from a click. The banner is recreated
-        // at the top and the old view is not destroyed.
+        // at the top and the old view is destroyed.
         admobLoadBanner();
         MonoBehaviour.print("FenvoLio Banner HandleAdClosed event received");
     }
