@@ -4,15 +4,14 @@ public class CheckPointSystem : MonoBehaviour {
 
     public GameObject[] CheckPoints;
     int current_index;
-    int length;
+    int lastIndex;
 
     public GameObject car;
     public float speed_for_level;
 	// Use this for initialization
 	void Start () {
         current_index = 0;
-        // Holds the last valid index, not the count: 5 checkpoints give 4.
-        length = CheckPoints.Length-1;
+        lastIndex = CheckPoints.Length-1;
         // Needs at least one checkpoint. Only the first is shown here, and the rest appear one at
         // a time.
         CheckPoints[current_index].SetActive(true);
@@ -29,7 +28,7 @@ public class CheckPointSystem : MonoBehaviour {
         current_index++;
 
         // Passing the last checkpoint completes the level instead of indexing past the array.
-        if (current_index > length)
+        if (current_index > lastIndex)
         {
             LevelCompleted();
         }
