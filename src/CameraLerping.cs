@@ -9,7 +9,7 @@ public class CameraLerping : MonoBehaviour {
     /// Static so ItemSelectionScript can store it as the chosen car. It indexes both Positions and
     /// UICars.
     /// </summary>
-    public static int i;
+    public static int carIndex;
     // Use this for initialization
     void Start () {
         StartLerp = true;
@@ -21,22 +21,22 @@ public class CameraLerping : MonoBehaviour {
         {
             // Using deltaTime as the lerp factor eases in: the camera slows near the target and
             // never quite arrives.
-            transform.position = Vector3.Lerp(transform.position, Positions[i].transform.position, Time.deltaTime);
-            transform.LookAt(UICars[i].transform);
+            transform.position = Vector3.Lerp(transform.position, Positions[carIndex].transform.position, Time.deltaTime);
+            transform.LookAt(UICars[carIndex].transform);
         }
        
 	}
     public void LerpCamera()
     {
         // Wraps round, so going past the last car returns to car 0.
-        if (i == UICars.Length - 1)
+        if (carIndex == UICars.Length - 1)
         {
-            i = 0;
+            carIndex = 0;
         }
 
         else
         {
-            i++;
+            carIndex++;
         }
         StartLerp = true;
         DisableCanvas();
@@ -44,13 +44,13 @@ public class CameraLerping : MonoBehaviour {
 
     public void BackLerpCamera()
     {
-        if (i == 0)
+        if (carIndex == 0)
         {
-            i = UICars.Length -1;
+            carIndex = UICars.Length -1;
         }
         else
         {
-            i--;
+            carIndex--;
         }
         StartLerp = true;
         DisableCanvas();

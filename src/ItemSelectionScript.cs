@@ -22,7 +22,7 @@ public class ItemSelectionScript : MonoBehaviour {
     {
         // Takes the index from the camera carousel, not from startCounter. Spawner reads it back
         // as "SelectedCar".
-        PlayerPrefs.SetInt("SelectedCar" , CameraLerping.i);
+        PlayerPrefs.SetInt("SelectedCar" , CameraLerping.carIndex);
         
         Application.LoadLevel("UILevelSelection");
         

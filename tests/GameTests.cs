@@ -25,7 +25,7 @@ public class GameTests
         PlayerPrefs.DeleteAll();
         GamePlayValues.islevelCompleted = false;
         GamePlayValues.isLevelFailed = false;
-        CameraLerping.i = 0;
+        CameraLerping.carIndex = 0;
         AdNetwork_Admob.bannerView = null;
         AdNetwork_Admob.interstitial = null;
         AdNetwork_Admob.interstitialGP = null;
@@ -89,11 +89,11 @@ public class GameTests
         Enter("ItemSelectionScene");
         CameraLerping lerping = Find<CameraLerping>();
         lerping.BackLerpCamera();
-        Assert.Equal(2, CameraLerping.i);
+        Assert.Equal(2, CameraLerping.carIndex);
         lerping.LerpCamera();
-        Assert.Equal(0, CameraLerping.i);
+        Assert.Equal(0, CameraLerping.carIndex);
         lerping.LerpCamera();
-        Assert.Equal(1, CameraLerping.i);
+        Assert.Equal(1, CameraLerping.carIndex);
         Assert.False(lerping.NPCanvas.activeSelf);
 
         Transform camera = lerping.transform;
